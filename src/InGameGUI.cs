@@ -729,6 +729,11 @@ public class InGameGUI : MonoBehaviour {
         {
 			yield return null;
         }
+		PlayerPrefs.SetInt("medic_pack_count",PlayerPrefs.GetInt("medic_pack_count")+medi_kit_rewarded);
+		PlayerPrefs.SetInt("air_strike_count",PlayerPrefs.GetInt("air_strike_count")+air_strike_rewarded);
+		item_1_reward.text=medi_kit_rewarded.ToString();
+		item_2_reward.text=air_strike_rewarded.ToString();
+		store_controller.calculate_variable_values();
 	}
 	
 	public void health_full()

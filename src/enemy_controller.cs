@@ -88,7 +88,7 @@ public class enemy_controller : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (is_dead || gui_script.Mode != Mode.Playing) {
+		if (is_dead || gui_script.Mode != 0) {
 			// A dead paratrooper hides its chute and falls under gravity instead of hanging in the
 			// air.
 			if (is_paratrooper && is_dead) {
