@@ -378,7 +378,7 @@ public class InGameGUI : MonoBehaviour {
 				}
 			}
 			
-			if(current_score>=total_score_req)
+			else if(current_score>=total_score_req)
 			{
 				
 				if(env_meta_script.next_milestone==null)

@@ -32,6 +32,15 @@ public class Rules : Scene
 	}
 
 	[Fact]
+	public void last_bullet_reaching_the_score_moves_on_to_the_next_milestone_without_winning()
+	{
+		run("send first_person shoot_pressed", "send ingamegui add_score 10", "send first_person shoot_pressed", "send ingamegui add_score 10");
+		shoot(4);
+		run("send ingamegui add_score 10");
+		Assert.True(shown("Player") && shown("enemy1") && !gui.is_game_ended);
+	}
+
+	[Fact]
 	public void first_range_is_won_when_no_milestone_follows()
 	{
 		// The third-person player is out of the scene in first person, so the helicopter call fails.
