@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t = 0f)
 		{
-			Engine.destroys.Add((obj as GameObject ?? ((Component)obj).gameObject, Time.time + t));
+			Engine.destroys.Add(((GameObject)obj, Time.time + t));
 		}
 
 		public static Object FindObjectOfType(Type type)
