@@ -498,7 +498,7 @@ namespace UnityEngine
 
 		static void destroy(GameObject target)
 		{
-			foreach (var o in objects.Where(o => o == target || o.transform.parent && is_below(o.transform, target)).ToArray())
+			foreach (var o in objects.Where(o => is_below(o.transform, target)).ToArray())
 			{
 				o.destroyed = true;
 				objects.Remove(o);
