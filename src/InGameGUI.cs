@@ -623,55 +623,34 @@ public class InGameGUI : MonoBehaviour {
 
 
 
-				int streakCount,dayOfWeekNum;
-
-			
 				if(levels_unlocked==1)
 				{
-					streakCount=1;
-					dayOfWeekNum=1;
-					
-					StartCoroutine(show_reward(streakCount,dayOfWeekNum));
+					StartCoroutine(show_reward(1,1));
 				}
 				
 				if(levels_unlocked==5)
 				{
-					streakCount=1;
-					dayOfWeekNum=2;
-					
-					StartCoroutine(show_reward(streakCount,dayOfWeekNum));
+					StartCoroutine(show_reward(1,2));
 				}
 				
 				if(levels_unlocked==13)
 				{
-					streakCount=1;
-					dayOfWeekNum=2;
-					
-					StartCoroutine(show_reward(streakCount,dayOfWeekNum));
+					StartCoroutine(show_reward(1,2));
 				}
 
 				if(levels_unlocked==22)
 				{
-					streakCount=2;
-					dayOfWeekNum=1;
-					
-					StartCoroutine(show_reward(streakCount,dayOfWeekNum));
+					StartCoroutine(show_reward(2,1));
 				}
 				
 				if(levels_unlocked==31)
 				{
-					streakCount=1;
-					dayOfWeekNum=3;
-					
-					StartCoroutine(show_reward(streakCount,dayOfWeekNum));
+					StartCoroutine(show_reward(1,3));
 				}
 				
 				if(levels_unlocked==45)
 				{
-					streakCount=1;
-					dayOfWeekNum=1;
-					
-					StartCoroutine(show_reward(streakCount,dayOfWeekNum));
+					StartCoroutine(show_reward(1,1));
 				}
 
 				levels_unlocked+=1;
