@@ -12,7 +12,7 @@ public class CallHelicopter : MonoBehaviour
     Transform end_pos;
     bool forward=false;
     bool cam_rotation = false;
-    bool second_bool = false ;
+    bool to_final_point = false ;
 
     private void Start()
     {
@@ -51,12 +51,12 @@ public class CallHelicopter : MonoBehaviour
                 // The ladder falls under physics once the helicopter arrives.
                 ladder.GetComponent<Rigidbody>().isKinematic = false;
                 ladder.GetComponent<Rigidbody>().useGravity = true;
-                // second_bool is set only by can_move_enable, so the first arrival just drops the
+                // to_final_point is set only by can_move_enable, so the first arrival just drops the
                 // ladder, and the success message is sent only on arrival at the final point.
-                if (second_bool == true)
+                if (to_final_point == true)
                 {
                     GameObject.FindGameObjectWithTag("ingamegui").SendMessage("set_level_success_again");
-                    second_bool = false;  
+                    to_final_point = false;  
                 }
 
             }
@@ -105,7 +105,7 @@ public class CallHelicopter : MonoBehaviour
     void can_move_enable()
     {
         can_move = true;
-        second_bool = true;
+        to_final_point = true;
         cam_rotation = true;
    
     }
