@@ -13,11 +13,11 @@ public class Level_Fill : MonoBehaviour {
 		if(!PlayerPrefs.HasKey("levels_unlocked")){
 			PlayerPrefs.SetInt ("levels_unlocked", 1);
 		}
-		int temp=PlayerPrefs.GetInt ("levels_unlocked");
+		int levels_unlocked=PlayerPrefs.GetInt ("levels_unlocked");
 		// Float casts avoid integer division to 0; 5 unlocked of 20 fills 0.25.
-		float progress = (float)temp / (float)total;
+		float progress = (float)levels_unlocked / (float)total;
 		progress_bar.fillAmount = progress;
-		level_no.text = temp.ToString ();
+		level_no.text = levels_unlocked.ToString ();
 			
 	}
 	
