@@ -32,7 +32,7 @@ public class ExplosionObject : MonoBehaviour {
             Vector3 RandomPosition = new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 20), UnityEngine.Random.Range(-10, 10)) / 10;
             // Integer ranges exclude the maximum, so offsets run -1.0 to 0.9 on x and z and -1.0
             // to 1.9 on y, in 0.1 steps.
-            GameObject CreatePrefab = (GameObject)Instantiate(Prefab, transform.position + RandomPosition, transform.rotation);
+            GameObject CreatePrefab = Instantiate(Prefab, transform.position + RandomPosition, transform.rotation);
             Destroy(CreatePrefab, LifeTimeObject);
 
             //  Random scale

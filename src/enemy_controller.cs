@@ -133,7 +133,7 @@ public class enemy_controller : MonoBehaviour {
 			anim.CrossFade (current_animation, 0.01f);
 
 			if (current_animation == animations [5] && !golden_effect_controller.is_golden_bullet) {
-				GameObject clone= (GameObject) Instantiate (bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
+				GameObject clone= Instantiate (bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
 				enemy_bullet_mover ebm = clone.GetComponent<enemy_bullet_mover> ();
 
 				// The x offset is a whole number from -2 to 1, because the int overload excludes
