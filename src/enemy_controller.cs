@@ -292,7 +292,6 @@ public class enemy_controller : MonoBehaviour {
 		// Retagging keeps the body out of enemy_soldier searches. The 4 s delay leaves time for
 		// the death clip to play.
 		gameObject.tag = "dead_soldier";
-        InGameGUI gui_script = GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>();
 		Destroy (gameObject, 4.0f);
 	}
 
