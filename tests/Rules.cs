@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: the first range's ends, the end of level sums, the clamps.</summary>
+/// <summary>The rules the features rest on: the first range's ends, the end of level sums, the clamps.</summary>
 public class Rules : Scene
 {
 	static void shoot(int rounds)

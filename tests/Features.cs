@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of the level scene, through the example's scene and commands.</summary>
-public class Jobs : Scene
+/// <summary>One test a feature of the level scene, through the example's scene and commands.</summary>
+public class Level : Scene
 {
 	static int count(string name) => Engine.Objects.Count(o => o.name == name);
 	static float bar(string enemy) => find(enemy + "_health_bar_fg").transform.localScale.x;
