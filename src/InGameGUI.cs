@@ -725,9 +725,9 @@ public class InGameGUI : MonoBehaviour {
 	/// The argument is the new health value, not a damage delta. It is clamped to 0..100, and
 	/// player_health is a float, so 40 fills 0.4 of the bar.
 	/// </summary>
-	public void health_changes(int overall_damage)
+	public void health_changes(int health_value)
 	{
-		player_health=overall_damage;
+		player_health=health_value;
 		shield_value=0;
 		if(player_health>100)
 		{
